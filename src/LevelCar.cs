@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component only: its transform places cars, barrels or red objects.
+/// </summary>
+public class LevelCar : MonoBehaviour
+{
+}

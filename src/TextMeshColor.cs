@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields or logic; attaching it changes nothing.
+/// </summary>
+public class TextMeshColor : MonoBehaviour
+{
+}

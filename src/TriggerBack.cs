@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class TriggerBack : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so every TriggerBack shares one flag and the latest enter or exit wins.
+    /// </summary>
+    public static bool isColliding;
+    void Start()
+    {
+        isColliding = false;
+    }
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.CompareTag(Constants.PLAYER_TAG))
+        {
+            isColliding = true;
+		}
+    }
+    void OnTriggerExit(Collider col)
+    {
+        if (col.gameObject.CompareTag(Constants.PLAYER_TAG))
+        {
+            isColliding = false;
+		}
+    }
+}
