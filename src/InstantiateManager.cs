@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using static GameMode;
 
 /// <summary>
 /// Builds the parking, checkpoint or free-drive scene from GameMode.gameType, then spawns the

@@ -1,6 +1,7 @@
 using Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Drives the main menu and garage screens as a state machine keyed by currentMenu; the Escape key
@@ -665,5 +666,90 @@ public class MainMenu : MonoBehaviour
         UIManager.instance.trafficLevels.SetActive(false);
 
         currentMenu = 4;
+    }
+
+    /// <summary>
+    /// Opens a level list from the mode menu; BackParking, BackNight and BackTraffic undo these.
+    /// </summary>
+    public void Parking()
+    {
+        Utilities.ScaleDown(UIManager.instance.modeMain);
+
+        UIManager.instance.parkingLevels.SetActive(true);
+
+        currentMenu = 12;
+
+        SoundManager.instance.PlayButtonSound();
+    }
+
+    public void Night()
+    {
+        Utilities.ScaleDown(UIManager.instance.modeMain);
+
+        UIManager.instance.nightLevels.SetActive(true);
+
+        currentMenu = 18;
+
+        SoundManager.instance.PlayButtonSound();
+    }
+
+    public void Traffic()
+    {
+        Utilities.ScaleDown(UIManager.instance.modeMain);
+
+        UIManager.instance.trafficLevels.SetActive(true);
+
+        currentMenu = 24;
+
+        SoundManager.instance.PlayButtonSound();
+    }
+
+    public void Checkpoint()
+    {
+        LoadGame(GameMode.GameType.checkpoint, SaveManager.instance.UnlockedCheckpoint);
+    }
+
+    public void FreeDrive()
+    {
+        LoadGame(GameMode.GameType.free, 1);
+    }
+
+    public void Drift()
+    {
+        LoadGame(GameMode.GameType.TimeAttackDrift, 1);
+    }
+
+    public void FreeRoam()
+    {
+        LoadGame(GameMode.GameType.freeRoam, 1);
+    }
+
+    /// <summary>
+    /// Starts a level of the list that is open, counting from 1.
+    /// </summary>
+    public void StartLevel(int level)
+    {
+        if (currentMenu == 12)
+            LoadGame(GameMode.GameType.parking, level);
+        else if (currentMenu == 18)
+            LoadGame(GameMode.GameType.night, level);
+        else if (currentMenu == 24)
+            LoadGame(GameMode.GameType.traffic, level);
+    }
+
+    /// <summary>
+    /// The scene that builds each game type, indexed by GameMode.gameType.
+    /// </summary>
+    static readonly string[] gameScenes = { "Game", "Game", "Game", "Night", "Drift", "Traffic", "FreeRoam" };
+
+    void LoadGame(int gameType, int level)
+    {
+        GameMode.gameType = gameType;
+        SaveManager.instance.selectedLevel = level;
+        UIManager.instance.loading.SetActive(true);
+
+        SoundManager.instance.PlayButtonSound();
+
+        SceneManager.LoadScene(gameScenes[gameType]);
     }
 }

@@ -6,6 +6,7 @@ public class TiltControl : MonoBehaviour
     private float LowPassKernelSeconds = 0.4f;
     private float LowPassFilterFactor;
     private float LowPassValue;
+    private BRIDAVEX.VehicleStandardInput vehicleInput;
 
     void Start()
     {
@@ -15,11 +16,18 @@ public class TiltControl : MonoBehaviour
         LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelSeconds;
         // Seeded with the current tilt so the filter does not start from 0.
         LowPassValue = Input.acceleration.x;
+
+        vehicleInput = FindObjectOfType<BRIDAVEX.VehicleStandardInput>();
     }
 
     void LateUpdate()
     {
+        if (vehicleInput == null)
+        {
+            return;
+        }
 
+        vehicleInput.steer = LowPassFilterAccelerometer();
     }
 
     float LowPassFilterAccelerometer()

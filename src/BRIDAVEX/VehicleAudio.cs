@@ -693,6 +693,14 @@ namespace BRIDAVEX{
 		
 		#region Few simple verification functions.
 		private void VerifyAudioSources(){
+			VerifyAudioSource(ref engine.audioSource);
+			VerifyAudioSource(ref engineExtras.turboAudioSource);
+			VerifyAudioSource(ref wheels.skidAudioSource);
+			VerifyAudioSource(ref drags.hardDragAudioSource);
+			VerifyAudioSource(ref drags.softDragAudioSource);
+			VerifyAudioSource(ref wind.windAudioSource);
+			VerifyAudioSource(ref signalSource);
+			VerifyAudioSource(ref hornSource);
 		}
 		
 		private void VerifyAudioSource(ref AudioSource audioSource){

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "galmelin/Color Data")]
+public class ColorData : ScriptableObject
+{
+    public Color[] colors;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "galmelin/Covering Data")]
+public class CoveringData : ScriptableObject
+{
+}

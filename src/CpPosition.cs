@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component only: its transform places something in a level.
+/// </summary>
+public class CpPosition : MonoBehaviour
+{
+}

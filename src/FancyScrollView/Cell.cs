@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace FancyScrollView
+{
+    /// <summary>
+    /// A level's cell: shows its number and starts that level when clicked.
+    /// </summary>
+    public class Cell : FancyScrollViewCell<CellDto, Context>
+    {
+        [SerializeField]
+        Text message;
+        [SerializeField]
+        Button button;
+
+        void Start()
+        {
+            button.onClick.AddListener(() => MainMenu.instance.StartLevel(DataIndex + 1));
+        }
+
+        public override void UpdateContent(CellDto itemData)
+        {
+            message.text = itemData.Message;
+        }
+    }
+}

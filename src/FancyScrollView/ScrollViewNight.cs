@@ -1,0 +1,9 @@
+namespace FancyScrollView
+{
+    /// <summary>
+    /// The night levels' list.
+    /// </summary>
+    public class ScrollViewNight : ScrollView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace FancyScrollView
+{
+    /// <summary>
+    /// The traffic levels' list.
+    /// </summary>
+    public class ScrollViewTraffic : ScrollView
+    {
+    }
+}
