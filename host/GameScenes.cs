@@ -184,7 +184,7 @@ static partial class Scenes
 
     static GameObject Countdown()
     {
-        var pop = Ui("Countdown", null, false);
+        var pop = Ui("Countdown");
         for (int i = 0; i < 4; i++) Ui("Ring" + i, pop);
         return pop;
     }

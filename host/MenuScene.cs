@@ -15,7 +15,9 @@ static partial class Scenes
         var sound = Add<SoundManager>(Go("SoundManager"));
         Add<AudioSource>(Go("Sfx", sound.gameObject));
         Add<AudioSource>(Go("Music", sound.gameObject));
-        sound.soundMusic = sound.soundButton = sound.soundPurchase = clip;
+        sound.soundMusic = new AudioClip { name = "music" };
+        sound.soundButton = new AudioClip { name = "button" };
+        sound.soundPurchase = new AudioClip { name = "purchase" };
         var settings = Add<Settings>(Go("Settings"));
 
         var menu = Add<MainMenu>(Go("MainMenu"));
@@ -212,11 +214,8 @@ static partial class Scenes
     static GameObject Parts(UIManager ui, string name, int count, Garage garage, string method, string label, out GameObject[] locks)
     {
         var panel = Panel(name, ui.gameObject);
-        locks = Enumerable.Range(0, count).Select(i =>
-        {
-            var b = Button(label + i, panel, garage, method, i);
-            return i == 0 ? null : Ui("Lock", b.gameObject);
-        }).Skip(1).ToArray();
+        var buttons = Enumerable.Range(0, count).Select(i => Button(label + i, panel, garage, method, i)).ToArray();
+        locks = buttons.Skip(1).Select(b => Ui("Lock", b.gameObject)).ToArray();
         return panel;
     }
 

@@ -147,6 +147,7 @@ public class Garage : MonoBehaviour
             SaveManager.instance.OwnedCarIndex = carIndex;
             SaveManager.instance.SaveCars();
             SaveManager.instance.SaveGameData();
+            SoundManager.instance.PlayPurchaseSound();
         }
         else {
             Utilities.ScaleUp(UIManager.instance.notEnough);

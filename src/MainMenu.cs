@@ -749,6 +749,7 @@ public class MainMenu : MonoBehaviour
         UIManager.instance.loading.SetActive(true);
 
         SoundManager.instance.PlayButtonSound();
+        SoundManager.instance.FadeMusic();
 
         SceneManager.LoadScene(gameScenes[gameType]);
     }

@@ -172,6 +172,7 @@ public static class Utilities
 		// Save
 		SaveManager.instance.SaveCars();
 		SaveManager.instance.SaveGameData();
+		SoundManager.instance.PlayPurchaseSound();
 	}
 	#endregion
 

@@ -47,6 +47,6 @@ public class BuildTests : Play
 
         Do("load " + scene, "wait 3");
 
-        Assert.NotEmpty(Engine.Live().Where(g => g.activeInHierarchy));
+        Assert.Contains(Engine.Live(), g => g.activeInHierarchy);
     }
 }
