@@ -124,6 +124,7 @@ static partial class Scenes
         ui.whiteBack_0 = Ui("WhiteBack_0", canvas, false).GetComponent<RectTransform>();
         ui.whiteBack_1 = Ui("WhiteBack_1", canvas, false).GetComponent<RectTransform>();
         ui.blackBack_0 = Ui("BlackBack_0", canvas, false).GetComponent<RectTransform>();
+        foreach (var back in new[] { ui.whiteBack_0, ui.whiteBack_1, ui.blackBack_0 }) back.GetComponent<Image>().color = new Color(1, 1, 1, 0);
         ui.loading = Ui("Loading", canvas, false);
         ui.loadingImg = ui.loading.GetComponent<Image>();
         Add<AlphaAnim>(Text("LoadingText", ui.loading, "Loading").gameObject);
