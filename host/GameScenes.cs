@@ -220,7 +220,8 @@ static partial class Scenes
     /// <summary>A player car prefab with its controls, sound, gauges, gear buttons and part slots.</summary>
     static VehicleController Car(int index, PartSet parts)
     {
-        var car = MenuCarParts(Prefab("Car" + index), out var wheelObjects);
+        var car = Prefab("Car" + index);
+        var wheelObjects = WheelObjects(car);
         car.tag = Constants.PLAYER_TAG;
         Add<Rigidbody>(car);
         Add<BoxCollider>(car);

@@ -179,7 +179,8 @@ static partial class Scenes
 
     static GameObject MenuCar(int i, GameObject parent)
     {
-        var car = MenuCarParts(Go("MenuCar" + i, parent, false), out var wheels);
+        var car = Go("MenuCar" + i, parent, false);
+        var wheels = WheelObjects(car);
         var m = Add<MenuCar>(car);
         m.FR = wheels[0];
         m.FL = wheels[1];
@@ -197,11 +198,7 @@ static partial class Scenes
         return car;
     }
 
-    static GameObject MenuCarParts(GameObject car, out GameObject[] wheels)
-    {
-        wheels = new[] { "FR", "FL", "RR", "RL" }.Select(n => Go(n, car)).ToArray();
-        return car;
-    }
+    static GameObject[] WheelObjects(GameObject car) => new[] { "FR", "FL", "RR", "RL" }.Select(n => Go(n, car)).ToArray();
 
     /// <summary>A panel that starts hidden, with a back button.</summary>
     static GameObject Panel(string name, GameObject canvas)

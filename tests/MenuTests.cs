@@ -308,3 +308,31 @@ public class MenuTests : Play
         }
     }
 }
+
+public class MenuRuleTests : Play
+{
+    [Fact]
+    public void APartWithoutMoneyReturnsToItsPanelAndCarThreeHasNoSpoilerPanel()
+    {
+        Do("click OpenGarage", "wait 0.5", "click Stickers", "wait 0.5", "click Sticker4", "click BuyGarageObject", "wait 0.5");
+        Assert.Equal(14, MainMenu.instance.currentMenu);
+        Assert.False(SaveManager.instance.carDatas.carDataSlots[0].stickers[4]);
+        Do("click Close", "wait 0.5");
+        Assert.Equal(7, MainMenu.instance.currentMenu);
+        Assert.True(Active("Buy"));
+
+        SaveManager.instance.carDatas.carDataSlots[3].isCarUnlocked = true;
+        Do("click Back", "wait 0.5", "click NextCar", "click NextCar", "click NextCar", "click Spoilers", "wait 0.5");
+        Assert.Equal(3, MainMenu.instance.currentMenu);
+        Assert.False(Active("SpoilersPanel"));
+        Assert.Equal(3, SaveManager.instance.OwnedCarIndex);
+    }
+
+    [Fact]
+    public void CheckpointStartsAtTheLastUnlockedRoute()
+    {
+        SaveManager.instance.UnlockedCheckpoint = 4;
+        Do("click StartGame", "wait 0.5", "click Checkpoint", "wait 0.1");
+        Assert.True(Active("CheckpointLevel4(Clone)"));
+    }
+}

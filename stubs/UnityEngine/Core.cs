@@ -22,12 +22,12 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Copy(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Copy(original, parent, false, null);
+        public static T Instantiate<T>(T original) where T : Object => Engine.Copy(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Copy(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Engine.Copy(original, null, false, (position, rotation));
+            Engine.Copy(original, null, (position, rotation));
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Engine.Copy(original, parent, false, (position, rotation));
+            Engine.Copy(original, parent, (position, rotation));
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -489,7 +489,7 @@ namespace UnityEngine
             all.Remove(go);
         }
 
-        internal static T Copy<T>(T original, Transform parent, bool _, (Vector3 pos, Quaternion rot)? pose) where T : Object
+        internal static T Copy<T>(T original, Transform parent, (Vector3 pos, Quaternion rot)? pose) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>();
