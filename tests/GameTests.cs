@@ -313,3 +313,22 @@ public class GameTests : Play
         Assert.False(countdown.activeSelf);
     }
 }
+
+public class GameRuleTests : Play
+{
+    [Fact]
+    public void GearsFollowWheelDirectionAndSpeedAndSoftImpactsAreSilent()
+    {
+        GameMode.gameType = GameMode.GameType.parking;
+        SaveManager.instance.selectedLevel = 1;
+        Do("load Game", "click ShiftUp", "click ShiftUp");
+        var audio = Host.Find("Car0").GetComponent<BRIDAVEX.VehicleAudio>();
+        Do("set Car0 VehicleController.wheelData.angularVelocity -20", "wait 1");
+        Assert.Equal(-1, audio.simulatedGear);
+        Do("set Car0 VehicleController.wheelData.angularVelocity 120", "wait 2");
+        Assert.InRange(audio.simulatedGear, 2, audio.engine.gears);
+
+        Do("set Car0 VehicleController.localImpactVelocity 0.05,0,0", "hit Car0 ParkedCar0");
+        Assert.DoesNotContain(Engine.Live(), g => g.name == "One audio");
+    }
+}

@@ -84,6 +84,7 @@ public class MenuTests : Play
         Assert.Equal(7000, SaveManager.instance.PlayerMoney);
         Assert.True(Slot(0).wheels[3]);
         Assert.Equal(3, Slot(0).wheelIndex);
+        Assert.Equal(1, Sounds("purchase"));
         Assert.False(UIManager.instance.locksWheel[2].activeSelf);
 
         Do("click Wheel5");
