@@ -211,8 +211,8 @@ public static class Host
     {
         var text = go.GetComponent<Text>()?.text ?? go.GetComponent<TMPro.TextMeshPro>()?.text;
         Console.WriteLine(indent + go.name + (string.IsNullOrEmpty(text) ? "" : $" \"{text}\""));
-        foreach (var child in go.GetComponentsInChildren<Transform>().Where(t => t.parent == go.transform && t.gameObject.activeSelf))
-            Tree(child.gameObject, indent + "  ");
+        for (int i = 0; i < go.transform.childCount; i++)
+            if (go.transform.GetChild(i).gameObject.activeSelf) Tree(go.transform.GetChild(i).gameObject, indent + "  ");
     }
 
     static void Show(GameObject go)

@@ -11,7 +11,7 @@ static partial class Scenes
 {
     static void MainMenuScene()
     {
-        var save = SaveManager();
+        SaveManager();
         var sound = Add<SoundManager>(Go("SoundManager"));
         Add<AudioSource>(Go("Sfx", sound.gameObject));
         Add<AudioSource>(Go("Music", sound.gameObject));
@@ -36,16 +36,13 @@ static partial class Scenes
         if (!string.IsNullOrEmpty(url)) links.jsonUrl = url;
 
         var garage = Add<Garage>(Go("Garage"));
-        garage.wheelData = Asset<WheelData>();
-        garage.wheelData.wheels = Prefabs("Wheel", 13);
-        garage.spoilerData = Asset<SpoilerData>();
-        garage.spoilerData.spoilers = Prefabs("Spoiler", 10);
-        garage.scoopData = Asset<ScoopData>();
-        garage.scoopData.scoops = Prefabs("Scoop", 10);
-        garage.stickerData = Asset<StickerData>();
-        garage.stickerData.stickers = Enumerable.Range(1, 9).Select(i => new Texture2D { name = "Sticker" + i }).ToArray();
-        garage.carColorData = Colors();
-        garage.windowColorData = Colors();
+        var parts = PartAssets();
+        garage.wheelData = parts.wheels;
+        garage.spoilerData = parts.spoilers;
+        garage.scoopData = parts.scoops;
+        garage.stickerData = parts.stickers;
+        garage.carColorData = parts.carColors;
+        garage.windowColorData = parts.windowColors;
         garage.coveringData = Asset<CoveringData>();
         garage.priceData = Asset<Prices>();
         garage.priceData.carPrices = new[] { 20000, 40000, 60000, 80000, 100000 };

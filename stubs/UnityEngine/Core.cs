@@ -380,10 +380,16 @@ namespace UnityEngine
             }
             catch (TargetInvocationException ex)
             {
-                errors.Add(ex.InnerException);
-                Console.WriteLine($"Exception in {target.GetType().Name}.{method}: {ex.InnerException}");
+                Report(ex.InnerException, $"{target.GetType().Name}.{method}");
             }
             return true;
+        }
+
+        /// <summary>Logs what a script threw and goes on, as Unity does.</summary>
+        internal static void Report(Exception e, string where)
+        {
+            errors.Add(e);
+            Console.WriteLine($"Exception in {where}: {e}");
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
@@ -418,8 +424,7 @@ namespace UnityEngine
             }
             catch (Exception ex)
             {
-                errors.Add(ex);
-                Console.WriteLine($"Exception in a coroutine of {c.owner.GetType().Name}: {ex}");
+                Report(ex, "a coroutine of " + c.owner.GetType().Name);
                 c.stack.Clear();
             }
             routines.Remove(c);

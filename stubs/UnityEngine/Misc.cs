@@ -83,9 +83,9 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
 
-        static void Set(object key, object value)
+        static void Set(string key, object value)
         {
-            Prefs[(string)key] = JsonSerializer.SerializeToElement(value);
+            Prefs[key] = JsonSerializer.SerializeToElement(value);
             Directory.CreateDirectory(Application.persistentDataPath);
             System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Prefs));
         }

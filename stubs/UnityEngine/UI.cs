@@ -36,8 +36,7 @@ namespace UnityEngine.Events
                 try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg ?? dynamicArg }); }
                 catch (TargetInvocationException e)
                 {
-                    Engine.errors.Add(e.InnerException);
-                    Console.WriteLine($"Exception in {method}: {e.InnerException}");
+                    Engine.Report(e.InnerException, method);
                 }
             }
             foreach (var l in listeners.ToList())
@@ -45,8 +44,7 @@ namespace UnityEngine.Events
                 try { l.DynamicInvoke(l.Method.GetParameters().Length == 0 ? null : new[] { dynamicArg }); }
                 catch (TargetInvocationException e)
                 {
-                    Engine.errors.Add(e.InnerException);
-                    Console.WriteLine($"Exception in a listener: {e.InnerException}");
+                    Engine.Report(e.InnerException, "a listener");
                 }
             }
         }
