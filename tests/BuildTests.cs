@@ -42,10 +42,8 @@ public class BuildTests : Play
     [InlineData("FreeRoam", 6)]
     public void EverySceneLoadsAndRuns(string scene, int gameType)
     {
-        GameMode.gameType = gameType;
-        SaveManager.instance.selectedLevel = 1;
-
-        Do("load " + scene, "wait 3");
+        Load(scene, gameType);
+        Do("wait 3");
 
         Assert.Contains(Engine.Live(), g => g.activeInHierarchy);
     }

@@ -8,14 +8,6 @@ public class GameTests : Play
 {
     static VehicleController Car => Host.Find("Car0").GetComponent<VehicleController>();
 
-    void Load(string scene, int gameType, int level = 1)
-    {
-        UnityEngine.Random.InitState(7);
-        GameMode.gameType = gameType;
-        SaveManager.instance.selectedLevel = level;
-        Do("load " + scene, "wait 0.1");
-    }
-
     [Fact]
     public void ParkingBuildsTheLevelAndMarksCrashesAndTheSpot()
     {
@@ -319,9 +311,8 @@ public class GameRuleTests : Play
     [Fact]
     public void GearsFollowWheelDirectionAndSpeedAndSoftImpactsAreSilent()
     {
-        GameMode.gameType = GameMode.GameType.parking;
-        SaveManager.instance.selectedLevel = 1;
-        Do("load Game", "click ShiftUp", "click ShiftUp");
+        Load("Game", GameMode.GameType.parking);
+        Do("click ShiftUp", "click ShiftUp");
         var audio = Host.Find("Car0").GetComponent<BRIDAVEX.VehicleAudio>();
         Do("set Car0 VehicleController.wheelData.angularVelocity -20", "wait 1");
         Assert.Equal(-1, audio.simulatedGear);

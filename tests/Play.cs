@@ -31,6 +31,15 @@ public abstract class Play : IDisposable
         return output;
     }
 
+    /// <summary>Loads a game scene as the menu would start it, with a fixed random seed.</summary>
+    protected void Load(string scene, int gameType, int level = 1)
+    {
+        UnityEngine.Random.InitState(7);
+        GameMode.gameType = gameType;
+        SaveManager.instance.selectedLevel = level;
+        Do("load " + scene, "wait 0.1");
+    }
+
     protected static T Get<T>(string name) => Host.Find(name).GetComponent<T>();
 
     protected static bool Active(string name) => Engine.Live().Any(g => g.name == name && g.activeInHierarchy);
