@@ -72,16 +72,23 @@ static partial class Scenes
         ui.moveForward = Ui("MoveForwardPrompt", ui.gameObject, false);
         ui.moveLeft = Ui("MoveLeftPrompt", ui.gameObject, false);
         ui.moveRight = Ui("MoveRightPrompt", ui.gameObject, false);
-        var car = Object.Instantiate(PlayerCars(PartAssets()).cars[0], new Vector3(0, 0, -50), Quaternion.identity);
-        car.name = "Car0";
-        Add<CarCrash>(car.gameObject);
-        Trigger<LightGreen>("GreenLight", 0, 20);
-        Trigger<LightRed>("RedLight", 0, 120);
-        Trigger<MoveForward>("LaneForward", 0, 40);
-        Trigger<MoveLeft>("LaneLeft", -4, 60);
-        Trigger<MoveRight>("LaneRight", 4, 80);
-        Trigger<RoadCheck>("RoadEdge", 10, 0);
-        Add<BoxCollider>(At("TrafficCar", null, 4, 0, 100, 180)).tag = "TrafficCar";
+        var traffic = Add<InstantiateTraffic>(Go("InstantiateTraffic"));
+        traffic.playerCars = PlayerCars(PartAssets());
+        traffic.maps = Prefabs("TrafficMap", 2);
+        traffic.levelData = Asset<LevelData>();
+        traffic.levelData.levelsTraffic = Enumerable.Range(1, 25).Select(n =>
+        {
+            var level = Prefab("TrafficLevel" + n);
+            Add<CarPosition>(At("CarPosition", level, 0, 0, -50 + n));
+            Trigger<LightGreen>("GreenLight", level, 0, 20);
+            Trigger<LightRed>("RedLight", level, 0, 120);
+            Trigger<MoveForward>("LaneForward", level, 0, 40);
+            Trigger<MoveLeft>("LaneLeft", level, -4, 60);
+            Trigger<MoveRight>("LaneRight", level, 4, 80);
+            Trigger<RoadCheck>("RoadEdge", level, 10, 0);
+            Add<BoxCollider>(At("TrafficCar", level, 4, 0, 100, 180)).tag = "TrafficCar";
+            return new LevelsTraffic { levelName = "Traffic " + n, levelMapIndex = n > 12 ? 1 : 0, levelPrefab = level, levelBonus = 100 + 10 * n };
+        }).ToArray();
         DrivingUI();
     }
 
@@ -101,10 +108,12 @@ static partial class Scenes
         var free = Asset<FreeData>();
         free.challengePos = Prefab("ChallengePos");
         for (int i = 0; i < 9; i++) Add<CpPosition>(At("Spot" + i, free.challengePos, 200 + 20 * i, 0, -100));
-        free.challenges = new[] { "BarrelMarker", "ExplodeMarker", "RedGreenMarker" }.Select(n =>
+        free.challenges = new[] { "BarrelMarker", "ExplodeMarker", "RedGreenMarker" }.Select((n, kind) =>
         {
             var marker = Prefab(n);
             Add<Rotate>(marker);
+            Add<BoxCollider>(marker);
+            Add<ChallengeMarker>(marker).kind = (ChallengeMarker.Kind)kind;
             return marker;
         }).ToArray();
         free.moneyPos = Prefab("MoneyPos");
@@ -130,8 +139,7 @@ static partial class Scenes
         inst.playerCars = PlayerCars(PartAssets());
         inst.freeData = free;
         var pop = Ui("ChallengePopUp");
-        foreach (var call in new[] { "CreateBarrelChallenge", "DestroyBarrelChallenge", "CreateBarrelExplodeChallenge", "DestroyBarrelExplodeChallenge",
-                     "CreateRedGreenChallenge", "DestroyRedGreenChallenge", "DeactivateChallenges", "ActivateChallenges" })
+        foreach (var call in new[] { "DestroyBarrelChallenge", "DestroyBarrelExplodeChallenge", "DestroyRedGreenChallenge", "ActivateChallenges" })
             Button(call, pop, inst, call);
         DrivingUI();
     }
@@ -146,9 +154,9 @@ static partial class Scenes
         return layout;
     }).ToArray();
 
-    static T Trigger<T>(string name, float x, float z) where T : MonoBehaviour
+    static T Trigger<T>(string name, GameObject parent, float x, float z) where T : MonoBehaviour
     {
-        var go = At(name, null, x, 0, z);
+        var go = At(name, parent, x, 0, z);
         Add<BoxCollider>(go);
         return Add<T>(go);
     }

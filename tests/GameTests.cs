@@ -85,32 +85,29 @@ public class GameTests : Play
         Assert.Equal(1, GameManagerFree.instance.CollectedMoney);
         Assert.Equal(money.Count - 1, money.Count(m => m.activeSelf));
 
-        Do("click CreateBarrelChallenge", "wait 0.7");
-        Assert.Equal(12, Host.Find("InstantiateFree/barrels").transform.childCount);
-        Assert.Equal(10, GameManagerFree.instance.totalCount);
-        Assert.Contains(Car.transform.position.z, new[] { -150f, -300f });
-        Do("hit Barrel Car0", "hit Barrel Car0", "click DestroyBarrelChallenge", "wait 0.1");
-        Assert.Equal(1, GameManagerFree.instance.CurrentCount);
-        Assert.Null(free.transform.Find("barrels"));
-
-        Do("click CreateBarrelExplodeChallenge", "wait 0.7");
-        Assert.Equal(6, GameManagerFree.instance.totalCount);
-        Do("click DestroyBarrelExplodeChallenge", "click CreateRedGreenChallenge", "wait 0.7");
-        Assert.Equal(5, GameManagerFree.instance.totalCount);
-        GameManagerFree.instance.CurrentCount = 0;
-        Do("enter GreenObject Car0", "enter redGreen/GreenObject Car0", "enter RedObject Car0");
-        Assert.Equal(1, GameManagerFree.instance.CurrentCount);
+        foreach (var (marker, kind, objects, goal, hits) in new[]
+        {
+            ("0", "barrel", "barrels", 10, new[] { "hit Barrel Car0", "hit Barrel Car0" }),
+            ("1", "barrelExplode", "barrelExplodes", 6, new[] { "hit ExplodingBarrel Car0" }),
+            ("2", "redGreen", "redGreen", 5, new[] { "enter GreenObject Car0", "enter redGreen/GreenObject Car0", "enter RedObject Car0" }),
+        })
+        {
+            Do($"set InstantiateFree/{marker} ChallengeMarker.kind {kind}", $"enter InstantiateFree/{marker} Car0");
+            Assert.All(free.challengeObjects, c => Assert.False(c.activeSelf));
+            Do("wait 0.7");
+            Do(hits);
+            Assert.NotEmpty(Host.Find("InstantiateFree/" + objects).GetComponentsInChildren<Transform>().Skip(1));
+            Assert.Equal(goal, GameManagerFree.instance.totalCount);
+            Assert.Contains(Car.transform.position.z, new[] { -150f, -300f });
+            Assert.Equal(1, GameManagerFree.instance.CurrentCount);
+            Do("click Destroy" + char.ToUpper(kind[0]) + kind[1..] + "Challenge", "click ActivateChallenges", "wait 0.1");
+            Assert.Null(free.transform.Find(objects));
+        }
 
         Do("exit TriggerAirport Car0");
         Assert.True(Active("Airport") && !Active("City"));
         Do("exit TriggerCity Car0");
         Assert.True(Active("City") && !Active("Airport"));
-
-        free.challengeIndex = 1;
-        Do("click DeactivateChallenges");
-        Assert.All(free.challengeObjects, c => Assert.False(c.activeSelf));
-        Do("click ActivateChallenges");
-        Assert.Equal(Enumerable.Range(0, spots.Count).Select(i => i != 1), free.challengeObjects.Select(c => c.activeSelf));
     }
 
     [Fact]
@@ -138,20 +135,24 @@ public class GameTests : Play
     [Fact]
     public void TrafficCountsLightsAndMarksHitsPromptsAndLeavingTheRoad()
     {
-        Load("Traffic", GameMode.GameType.traffic);
-        Do("enter GreenLight Car0", "wait 0.1");
+        SaveManager.instance.OwnedCarIndex = 1;
+        Do("click StartGame", "wait 0.5", "click Traffic", "wait 1.5", "click 3", "wait 0.1");
+        Assert.True(Active("TrafficLevel3(Clone)") && Active("TrafficMap0(Clone)") && Active("Car1(Clone)") && !Active("Car0(Clone)"));
+        Do("enter GreenLight Car1", "wait 0.1");
         Assert.Equal(1, GameManagerTraffic.instance.trafficLightCount);
         Assert.False(Active("GreenLight"));
-        Do("enter RedLight Car0", "hit Car0 TrafficCar", "enter RoadEdge Car0");
+        Do("enter RedLight Car1", "hit Car1 TrafficCar", "enter RoadEdge Car1");
         Assert.True(GameManagerTraffic.instance.isRedLight && GameManagerTraffic.instance.isCarHit && RoadCheck.outOfRoad);
 
         foreach (var (zone, prompt) in new[] { ("LaneForward", "MoveForwardPrompt"), ("LaneLeft", "MoveLeftPrompt"), ("LaneRight", "MoveRightPrompt") })
         {
-            Do($"enter {zone} Car0");
+            Do($"enter {zone} Car1");
             Assert.Equal(new[] { prompt }, new[] { "MoveForwardPrompt", "MoveLeftPrompt", "MoveRightPrompt" }.Where(Active));
-            Do($"exit {zone} Car0", "wait 0.1");
+            Do($"exit {zone} Car1", "wait 0.1");
             Assert.False(Active(prompt) || Active(zone));
         }
+        Load("Traffic", GameMode.GameType.traffic, 25);
+        Assert.True(Active("TrafficLevel25(Clone)") && Active("TrafficMap1(Clone)") && !Active("TrafficMap0(Clone)"));
     }
 
     [Fact]
@@ -308,6 +309,22 @@ public class GameTests : Play
 
 public class GameRuleTests : Play
 {
+    [Fact]
+    public void OnlyThePlayerStartsAChallengeWhichCountsFromZeroAndItsMarkerStaysHidden()
+    {
+        Load("FreeRoam", GameMode.GameType.freeRoam);
+        var free = InstantiateFree.instance;
+        Do("enter InstantiateFree/1 Money", "wait 0.7");
+        Assert.All(free.challengeObjects, c => Assert.True(c.activeSelf));
+        Assert.Equal(free.challengeObjects.Count, free.transform.childCount);
+
+        GameManagerFree.instance.CurrentCount = 3;
+        Do("enter InstantiateFree/1 Car0", "wait 0.7", "click ActivateChallenges");
+        Assert.Equal(0, GameManagerFree.instance.CurrentCount);
+        Do("enter InstantiateFree/2 Car0", "wait 0.7", "click ActivateChallenges");
+        Assert.Equal(Enumerable.Range(0, free.challengeObjects.Count).Select(i => i != 1 && i != 2), free.challengeObjects.Select(c => c.activeSelf));
+    }
+
     [Fact]
     public void GearsFollowWheelDirectionAndSpeedAndSoftImpactsAreSilent()
     {

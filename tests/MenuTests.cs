@@ -290,7 +290,7 @@ public class MenuTests : Play
         {
             ("Parking", "ParkingLevels", 90, 4, "7", "ParkingLevel7(Clone)", 0),
             ("Night", "NightLevels", 15, 0, "3", "NightLevel3(Clone)", 3),
-            ("Traffic", "TrafficLevels", 25, 0, "2", "TrafficUI", 5),
+            ("Traffic", "TrafficLevels", 25, 0, "2", "TrafficLevel2(Clone)", 5),
         })
         {
             Do("load MainMenu", "click StartGame", "wait 0.5", "click " + mode, "wait 1.5");
