@@ -151,12 +151,11 @@ public static class Host
 
     static string Plain(GameObject go) => go.name.EndsWith("(Clone)") ? go.name[..^7] : go.name;
 
-    /// <summary>An active object by its name (a copy's too, without "(Clone)") or by a path ending "Parent/Name".</summary>
+    /// <summary>An active object by its name (a copy's too, without "(Clone)"), by a path ending "Parent/Name", or a button by its label.</summary>
     public static GameObject Find(string name)
     {
         var found = Engine.Live().Where(g => g.activeInHierarchy && Path(g).EndsWith("/" + name)).ToList();
-        if (found.Count == 0) throw new ArgumentException("no active object " + name);
-        return found.Last();
+        return found.Count > 0 ? found.Last() : FindButton(name).gameObject;
     }
 
     static string Path(GameObject go) => (go.transform.parent == null ? "" : Path(go.transform.parent.gameObject)) + "/" + Plain(go);
@@ -166,7 +165,7 @@ public static class Host
         var buttons = Handlers<Button>();
         return buttons.LastOrDefault(b => Path(b.gameObject).EndsWith("/" + name))
             ?? buttons.FirstOrDefault(b => b.GetComponentInChildren<Text>()?.text == name)
-            ?? throw new ArgumentException("no active button " + name);
+            ?? throw new ArgumentException("no active object or button " + name);
     }
 
     static Collider Collider(GameObject go) => go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
@@ -222,7 +221,7 @@ public static class Host
         foreach (var c in go.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var sb = new StringBuilder(c.GetType().Name + ":");
-            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public))
                 sb.Append($" {f.Name}={Describe(f.GetValue(c))}");
             foreach (var p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly).Where(p => p.GetIndexParameters().Length == 0))
                 sb.Append($" {p.Name}={Describe(p.GetValue(c))}");

@@ -189,7 +189,9 @@ static partial class Scenes
         m.sticker = Go("Sticker", car);
         Add<MeshRenderer>(m.sticker);
         m.plateText = Add<TextMeshPro>(Go("PlateText", car));
+        Add<CarPlate>(m.plateText.gameObject).carIndex = i;
         m.windowText = Add<TextMeshPro>(Go("WindowText", car));
+        Add<WindowText>(m.windowText.gameObject).carIndex = i;
         m.carBodyMat = new Material { name = "Body" + i };
         m.windowMat = new Material { name = "Window" + i };
         return car;
@@ -224,7 +226,8 @@ static partial class Scenes
     static GameObject LevelList<TView, TManager>(string name, GameObject canvas) where TView : ScrollView where TManager : MonoBehaviour
     {
         var list = Panel(name, canvas);
-        var cell = Prefab("Cell");
+        var cell = Engine.Asset(Ui("Cell"));
+        cell.GetComponent<RectTransform>().sizeDelta = new Vector2(160, 160);
         var c = Add<Cell>(cell);
         Field(c, "message", Text("Message", cell));
         Field(c, "button", Add<Button>(cell));

@@ -467,6 +467,7 @@ public class MainMenu : MonoBehaviour
 
         // Saving happens only on leaving the garage, not on leaving each part panel.
         SaveManager.instance.SaveCars();
+        SaveManager.instance.SaveGameData();
     }
 
     void BackStart()

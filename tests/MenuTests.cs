@@ -121,8 +121,12 @@ public class MenuTests : Play
         Assert.Equal("FAST", car.windowText.text);
         Assert.Equal("34 ABC 12", PlayerPrefs.GetString("plate0"));
         Assert.False(PlayerPrefs.HasKey("plate1"));
+        Slot(1).isCarUnlocked = true;
+        Do("click Back", "wait 0.5", "click NextCar", "click Plate", "wait 0.5", "type PlateInput 06 XY 7", "click SetPlate");
+        Do("click Back", "wait 0.5", "click WindowText", "wait 0.5", "type WindowTextInput SLOW", "click SetWindowText");
         Host.Start();
-        Assert.Equal("34 ABC 12", Garage.instance.cars[0].GetComponent<MenuCar>().plateText.text);
+        Do("click OpenGarage", "wait 0.5", "click NextCar");
+        Assert.Equal(new[] { ("34 ABC 12", "FAST"), ("06 XY 7", "SLOW") }, Garage.instance.cars.Take(2).Select(c => (c.GetComponent<MenuCar>().plateText.text, c.GetComponent<MenuCar>().windowText.text)));
     }
 
     [Fact]
@@ -195,6 +199,9 @@ public class MenuTests : Play
         Assert.True(Slot(2).spoilers[4]);
         Assert.Equal(4, Slot(2).spoilerIndex);
         Assert.Equal("MenuCar2", Garage.instance.cars.Single(c => c.activeSelf).name);
+        Do("click OpenGarage", "wait 0.5", "click PreviousCar", "click PreviousCar", "click Back", "wait 0.5");
+        Host.Start();
+        Assert.Equal(0, SaveManager.instance.OwnedCarIndex);
     }
 
     [Fact]
@@ -295,8 +302,9 @@ public class MenuTests : Play
         {
             Do("load MainMenu", "click StartGame", "wait 0.5", "click " + mode, "wait 1.5");
             var view = Get<ScrollView>(list + "/ScrollView");
-            Assert.Equal(count, view.transform.Find("Content").childCount);
-            Assert.Equal(selected, ((Context)typeof(FancyScrollView<CellDto, Context>).GetProperty("Context", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view)).SelectedIndex);
+            var content = view.transform.Find("Content");
+            Assert.Equal(count, content.childCount);
+            Assert.Equal(Enumerable.Range(0, count).Select(i => (i - selected) * 160f), Enumerable.Range(0, count).Select(i => content.GetChild(i).localPosition.x));
             Do("click " + cell, "wait 0.1");
             Assert.Equal((type, int.Parse(cell)), (GameMode.gameType, SaveManager.instance.selectedLevel));
             Assert.True(Active(scene));

@@ -22,5 +22,13 @@ namespace FancyScrollView
         {
             message.text = itemData.Message;
         }
+
+        /// <summary>
+        /// Places the cell along the list, one cell's width per step; the selected cell, at 0, is centred.
+        /// </summary>
+        public override void UpdatePosition(float position)
+        {
+            transform.localPosition = new Vector3(position * ((RectTransform)transform).sizeDelta.x, 0f, 0f);
+        }
     }
 }

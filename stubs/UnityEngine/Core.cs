@@ -267,7 +267,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin, anchorMax, pivot, anchoredPosition;
+        public Vector2 anchorMin, anchorMax, pivot, anchoredPosition, sizeDelta;
     }
 
     /// <summary>Runs the frames: the engine's loop, driven by the host.</summary>
