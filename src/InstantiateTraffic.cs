@@ -24,8 +24,6 @@ public class InstantiateTraffic : MonoBehaviour
     Vector3 carPos;
     Quaternion carRot;
 
-    int levelIndex;
-
     void Awake()
     {
         if (instance == null)
@@ -51,15 +49,14 @@ public class InstantiateTraffic : MonoBehaviour
 
     void CreateTraffic()
     {
-        levelIndex = SaveManager.instance.selectedLevel - 1;
         carIndex = SaveManager.instance.OwnedCarIndex;
 
-        LevelsTraffic levelTraffic = levelData.levelsTraffic[levelIndex];
+        LevelsTraffic levelTraffic = levelData.levelsTraffic[SaveManager.instance.selectedLevel - 1];
         Instantiate(maps[levelTraffic.levelMapIndex], Vector3.zero, Quaternion.identity);
         GameObject level = Instantiate(levelTraffic.levelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        if (level.GetComponentInChildren<CarPosition>())
+        CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
+        if (carPosition)
         {
-            CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
             carPos = carPosition.transform.position;
             carRot = Quaternion.Euler(carPosition.transform.eulerAngles);
         }

@@ -674,33 +674,26 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void Parking()
     {
-        Utilities.ScaleDown(UIManager.instance.modeMain);
-
-        UIManager.instance.parkingLevels.SetActive(true);
-
-        currentMenu = 12;
-
-        SoundManager.instance.PlayButtonSound();
+        OpenLevels(UIManager.instance.parkingLevels, 12);
     }
 
     public void Night()
     {
-        Utilities.ScaleDown(UIManager.instance.modeMain);
-
-        UIManager.instance.nightLevels.SetActive(true);
-
-        currentMenu = 18;
-
-        SoundManager.instance.PlayButtonSound();
+        OpenLevels(UIManager.instance.nightLevels, 18);
     }
 
     public void Traffic()
     {
+        OpenLevels(UIManager.instance.trafficLevels, 24);
+    }
+
+    void OpenLevels(GameObject levels, int menu)
+    {
         Utilities.ScaleDown(UIManager.instance.modeMain);
 
-        UIManager.instance.trafficLevels.SetActive(true);
+        levels.SetActive(true);
 
-        currentMenu = 24;
+        currentMenu = menu;
 
         SoundManager.instance.PlayButtonSound();
     }
