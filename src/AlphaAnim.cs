@@ -8,7 +8,7 @@ public class AlphaAnim : MonoBehaviour
     private void OnDisable()
     {
         // Puts the text back to full opacity so it is not left part-faded when shown again.
-        LeanTween.cancelAll();
+        LeanTween.cancel(gameObject);
 
         if (rect != null)
         {

@@ -32,6 +32,8 @@ public class ArrowControl : MonoBehaviour
 
         if (left)
         {
+            // A held arrow ends the other one's return, so the two never move the steer together.
+            right2 = false;
             // Steer moves at 3 units per second, so going from centre to full lock (±1) takes
             // about a third of a second.
             vehicleInput.steer -= Time.deltaTime * 3;
@@ -41,7 +43,7 @@ public class ArrowControl : MonoBehaviour
                 vehicleInput.steer = -1;
             }
         }
-        else if (!left && left2)
+        else if (!left && left2 && !right)
         {
             vehicleInput.steer += Time.deltaTime * 3;
 
@@ -56,6 +58,7 @@ public class ArrowControl : MonoBehaviour
 
         if (right)
         {
+            left2 = false;
             vehicleInput.steer += Time.deltaTime * 3;
 
             if (vehicleInput.steer > 1)
@@ -63,7 +66,7 @@ public class ArrowControl : MonoBehaviour
                 vehicleInput.steer = 1;
             }
         }
-        else if (!right && right2)
+        else if (!right && right2 && !left)
         {
             vehicleInput.steer -= Time.deltaTime * 3;
 

@@ -350,6 +350,8 @@ public class Garage : MonoBehaviour
     public void SetCurrentCar() 
     {
         SetCurrentCarOnly();
+        // A part offer made on the car left behind no longer applies.
+        UIManager.instance.buy.SetActive(false);
 
         if (SaveManager.instance.carDatas.carDataSlots[carIndex].isCarUnlocked)
         {

@@ -87,7 +87,7 @@ public class Gift : MonoBehaviour
         {
             // The flag is set at once so a second tap cannot pay again while the coroutine waits.
             Application.OpenURL(rateLink);
-            StartCoroutine(Wait(rateImg));
+            MainMenu.instance.StartCoroutine(Wait(rateImg));
             PlayerPrefs.SetInt("rate", 1); 
         }
         
@@ -102,7 +102,7 @@ public class Gift : MonoBehaviour
         else
         {
             Application.OpenURL(LinkFromWeb.instagram);
-            StartCoroutine(Wait(instaImg));
+            MainMenu.instance.StartCoroutine(Wait(instaImg));
             PlayerPrefs.SetInt("instagram", 1);
         }
     }
@@ -116,13 +116,14 @@ public class Gift : MonoBehaviour
         else
         {
             Application.OpenURL(LinkFromWeb.youtube);
-            StartCoroutine(Wait(youtubeImg));
+            MainMenu.instance.StartCoroutine(Wait(youtubeImg));
             PlayerPrefs.SetInt("youtube", 1);
         }
     }
 
     /// <summary>
-    /// Waits 1.5 s after opening the link, then shows the tick and pays 8000.
+    /// Waits 1.5 s after opening the link, then shows the tick and pays 8000. The menu runs it, so
+    /// closing the panel does not stop the payment.
     /// </summary>
     IEnumerator Wait(UnityEngine.UI.Image img) 
     {

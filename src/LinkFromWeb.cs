@@ -10,11 +10,11 @@ public class LinkFromWeb : MonoBehaviour
 {
     public string jsonUrl = "http://.....com/file name";
 
-    string facebook = "https://www.facebook.com/examplestudio";
+    static string facebook = "https://www.facebook.com/examplestudio";
 
     public static string youtube = "https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID";
     public static string instagram = "https://www.instagram.com/examplestudio";
-    string privacyPolicy = "https://sites.google.com/view/examplestudio-privacypolicy/home";
+    static string privacyPolicy = "https://sites.google.com/view/examplestudio-privacypolicy/home";
     string moreGames = "https://play.google.com/store/apps/developer?id=Example+Studio";
     /// <summary>
     /// Static, so the links download at most once per app run; a failed download leaves it false
@@ -81,8 +81,7 @@ public class LinkFromWeb : MonoBehaviour
             if (links != null)
             {
                 facebook = links.facebook;
-                // youtube and instagram are static, so their updates outlive this object; facebook
-                // and privacyPolicy are per instance and revert when a new instance is created.
+                // The links are static, so their updates outlive this object.
                 youtube = links.youtube;
                 instagram = links.instagram;
                 privacyPolicy = links.privacyPolicy;
@@ -91,5 +90,6 @@ public class LinkFromWeb : MonoBehaviour
             }
 
         }
+        www.Dispose();
     }
 }

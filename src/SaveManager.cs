@@ -90,6 +90,7 @@ public class SaveManager : MonoBehaviour
         else
         {
             Destroy(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

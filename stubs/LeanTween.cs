@@ -130,5 +130,5 @@ public static class LeanTween
         return Add(rect.gameObject, time, Lerp(() => text.color.a, to, a => text.color = new Color(text.color.r, text.color.g, text.color.b, a)));
     }
 
-    public static void cancelAll() => tweens.Clear();
+    public static void cancel(GameObject go) => tweens.RemoveAll(d => d.owner == go);
 }

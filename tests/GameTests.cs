@@ -261,6 +261,7 @@ public class GameTests : Play
             Assert.True(source.isPlaying && source.volume > 0.3f, source.name + " " + source.isPlaying + " " + source.volume);
         Assert.False(audio.drags.softDragAudioSource.isPlaying);
 
+        Do("set Car0 VehicleAudio.enabled false", "set Car0 VehicleAudio.enabled true");
         Do("set Car0 VehicleController.localImpactVelocity 5,0,0", "hit Car0 ParkedCar0", "set Car0 VehicleController.wheelData.downforce 5000");
         Assert.Equal(5, Engine.Live().Count(g => g.name == "One audio" && g.GetComponent<AudioSource>().isPlaying));
         Do("wait 5");

@@ -87,6 +87,8 @@ public class MenuTests : Play
         Assert.Equal(1, Sounds("purchase"));
         Assert.False(UIManager.instance.locksWheel[2].activeSelf);
 
+        Do("click Wheel5", "click NextCar", "click PreviousCar");
+        Assert.False(Active("Buy"));
         Do("click Wheel5");
         Assert.True(Active("Buy"));
         Do("click Back", "wait 0.5");

@@ -234,6 +234,7 @@ namespace BRIDAVEX{
 		}
 
 		private void OnDisable(){
+			m_vehicle.onImpact -= DoImpactAudio;
 			StopAudio(engine.audioSource);
 			StopAudio(engineExtras.turboAudioSource);
 			StopAudio(wheels.skidAudioSource);

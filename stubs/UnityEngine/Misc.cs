@@ -212,6 +212,7 @@ namespace UnityEngine.Networking
     {
         static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         string url;
+        System.Net.Http.HttpResponseMessage response;
         public bool isNetworkError, isHttpError;
         public string error;
         public DownloadHandler downloadHandler = new DownloadHandler();
@@ -223,7 +224,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var response = client.GetAsync(url).GetAwaiter().GetResult();
+                response = client.GetAsync(url).GetAwaiter().GetResult();
                 downloadHandler.text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                 isHttpError = !response.IsSuccessStatusCode;
                 if (isHttpError) error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -235,6 +236,8 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation();
         }
+
+        public void Dispose() => response?.Dispose();
     }
 }
 
