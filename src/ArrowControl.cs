@@ -66,7 +66,7 @@ public class ArrowControl : MonoBehaviour
                 vehicleInput.steer = 1;
             }
         }
-        else if (!right && right2 && !left)
+        else if (!right && right2)
         {
             vehicleInput.steer -= Time.deltaTime * 3;
 
