@@ -187,8 +187,8 @@ public class ModifiedCar : MonoBehaviour
     {
         carMaterial.color = carColorData.colors[carColorIndex];
 
-        // Game type 3 gets a duller paint finish than the other modes.
-        if (GameMode.gameType == 3)
+        // The night mode gets a duller paint finish than the other modes.
+        if (GameMode.gameType == GameMode.GameType.night)
         {
             carMaterial.SetFloat("_Metallic", 0.2f);
             carMaterial.SetFloat("_Glossiness", 0.4f);

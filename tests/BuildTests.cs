@@ -32,14 +32,14 @@ public class BuildTests : Play
     }
 
     [Theory]
-    [InlineData("MainMenu", 0)]
-    [InlineData("Game", 0)]
-    [InlineData("Game", 1)]
-    [InlineData("Game", 2)]
-    [InlineData("Night", 3)]
-    [InlineData("Drift", 4)]
-    [InlineData("Traffic", 5)]
-    [InlineData("FreeRoam", 6)]
+    [InlineData("MainMenu", GameMode.GameType.parking)]
+    [InlineData("Game", GameMode.GameType.parking)]
+    [InlineData("Game", GameMode.GameType.checkpoint)]
+    [InlineData("Game", GameMode.GameType.free)]
+    [InlineData("Night", GameMode.GameType.night)]
+    [InlineData("Drift", GameMode.GameType.TimeAttackDrift)]
+    [InlineData("Traffic", GameMode.GameType.traffic)]
+    [InlineData("FreeRoam", GameMode.GameType.freeRoam)]
     public void EverySceneLoadsAndRuns(string scene, int gameType)
     {
         Load(scene, gameType);

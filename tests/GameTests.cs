@@ -252,7 +252,7 @@ public class GameTests : Play
         Do("click ShiftUp", "set Car0 VehicleController.wheelData.angularVelocity 20", "set Car0 VehicleController.speed 20", "wait 3");
         Assert.True(audio.engine.audioSource.pitch > idlePitch);
         Assert.Equal(1, audio.simulatedGear);
-        Assert.Equal(audio.simulatedEngineRpm / 57.29578f, Host.Find("RpmNeedle").transform.localEulerAngles.z, 1);
+        Assert.Equal(audio.simulatedEngineRpm / Mathf.Rad2Deg, Host.Find("RpmNeedle").transform.localEulerAngles.z, 1);
         Assert.Equal(72f, Host.Find("SpeedNeedle").transform.localEulerAngles.z, 1);
 
         Do("set Car0 VehicleController.wheelData.combinedTireSlip 8", "set Car0 VehicleController.localDragVelocity 5,0,0",

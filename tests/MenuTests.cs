@@ -297,9 +297,9 @@ public class MenuTests : Play
         SaveManager.instance.UnlockedParking = 5;
         foreach (var (mode, list, count, selected, cell, scene, type) in new[]
         {
-            ("Parking", "ParkingLevels", 90, 4, "7", "ParkingLevel7(Clone)", 0),
-            ("Night", "NightLevels", 15, 0, "3", "NightLevel3(Clone)", 3),
-            ("Traffic", "TrafficLevels", 25, 0, "2", "TrafficLevel2(Clone)", 5),
+            ("Parking", "ParkingLevels", 90, 4, "7", "ParkingLevel7(Clone)", GameMode.GameType.parking),
+            ("Night", "NightLevels", 15, 0, "3", "NightLevel3(Clone)", GameMode.GameType.night),
+            ("Traffic", "TrafficLevels", 25, 0, "2", "TrafficLevel2(Clone)", GameMode.GameType.traffic),
         })
         {
             Do("load MainMenu", "click StartGame", "wait 0.5", "click " + mode, "wait 1.5");
@@ -311,7 +311,7 @@ public class MenuTests : Play
             Assert.Equal((type, int.Parse(cell)), (GameMode.gameType, SaveManager.instance.selectedLevel));
             Assert.True(Active(scene));
         }
-        foreach (var (mode, built, type) in new[] { ("Checkpoint", "CheckpointLevel1(Clone)", 1), ("FreeDrive", "CityMap(Clone)", 2), ("Drift", "DriftUI", 4), ("FreeRoam", "InstantiateFree", 6) })
+        foreach (var (mode, built, type) in new[] { ("Checkpoint", "CheckpointLevel1(Clone)", GameMode.GameType.checkpoint), ("FreeDrive", "CityMap(Clone)", GameMode.GameType.free), ("Drift", "DriftUI", GameMode.GameType.TimeAttackDrift), ("FreeRoam", "InstantiateFree", GameMode.GameType.freeRoam) })
         {
             Do("load MainMenu", "click StartGame", "wait 0.5", "click " + mode, "wait 0.1");
             Assert.Equal(type, GameMode.gameType);

@@ -18,7 +18,7 @@ public abstract class Play : IDisposable
         Environment.SetEnvironmentVariable("CARGAME_DATA", data);
         Application.openedUrls.Clear();
         Input.acceleration = Vector3.zero;
-        GameMode.gameType = 0;
+        GameMode.gameType = GameMode.GameType.parking;
         Host.Start();
     }
 

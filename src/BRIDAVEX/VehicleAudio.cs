@@ -310,7 +310,7 @@ namespace BRIDAVEX{
 			// by 6 (360 degrees per turn, 60 seconds per minute) gives RPM. For example, 10 rad/s
 			// gives about 95.5 RPM. MoveTowards limits the change to wheelsRpmChangeRateLimit per
 			// second.
-			m_wheelsRpm = Mathf.MoveTowards(m_wheelsRpm, averageWheelSpeed * 57.29578f/6f, wheelsRpmChangeRateLimit * Time.deltaTime); // Changing toward computed wheel RPM.
+			m_wheelsRpm = Mathf.MoveTowards(m_wheelsRpm, averageWheelSpeed * Mathf.Rad2Deg/6f, wheelsRpmChangeRateLimit * Time.deltaTime); // Changing toward computed wheel RPM.
 			
 			float newRpm = m_wheelsRpm * engine.wheelsToEngineRatio;
 			float finalRpmToClamp;
@@ -376,7 +376,7 @@ namespace BRIDAVEX{
 
 
             // ########################################### Rpm Meter ###########################################
-            var gazIbreAci = simulatedEngineRpm / 57.29578f;
+            var gazIbreAci = simulatedEngineRpm / Mathf.Rad2Deg;
 
             // The needle angle is the simulated RPM divided by degrees per radian. For example,
             // 6000 RPM turns it about 104.7 degrees around Z.
