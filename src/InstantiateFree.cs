@@ -56,7 +56,7 @@ public class InstantiateFree : MonoBehaviour
 
     void CreatePlayerCar()
     {
-        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot) as BRIDAVEX.VehicleController;
+        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot);
 
         currentCar.gameObject.AddComponent<CarCrash>();
     }

@@ -70,7 +70,7 @@ public class InstantiateManager : MonoBehaviour
 
     void CreatePlayerCar()
     {
-        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot) as BRIDAVEX.VehicleController;
+        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot);
 
         // Only parking mode adds crash detection to the car.
         if (GameMode.gameType == GameType.parking)
@@ -91,7 +91,7 @@ public class InstantiateManager : MonoBehaviour
 
         Instantiate(parkMap, Vector3.zero, Quaternion.identity);
 
-        GameObject level = Instantiate(levelData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject level = Instantiate(levelData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity);
         if (level.GetComponentInChildren<LevelCar>())
         {
             LevelCar[] levelCars = level.GetComponentsInChildren<LevelCar>();
@@ -117,7 +117,7 @@ public class InstantiateManager : MonoBehaviour
         {
             // The prefab field is replaced by the spawned instance, so later uses of finish refer
             // to the scene object.
-            finish = Instantiate(finish, finishPos, finishRot) as GameObject;
+            finish = Instantiate(finish, finishPos, finishRot);
             finish.SetActive(true);
         }
 
@@ -133,7 +133,7 @@ public class InstantiateManager : MonoBehaviour
         Instantiate(cityMap, Vector3.zero, Quaternion.identity);
         Instantiate(cpData.cpRamps, Vector3.zero, Quaternion.identity);
 
-        GameObject level = Instantiate(cpData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject level = Instantiate(cpData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity);
         if (level.GetComponentInChildren<CarPosition>())
         {
             CarPosition carPosition = level.GetComponentInChildren<CarPosition>();

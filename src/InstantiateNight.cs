@@ -50,7 +50,7 @@ public class InstantiateNight : MonoBehaviour
 
     void CreatePlayerCar()
     {
-        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot) as BRIDAVEX.VehicleController;
+        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot);
 
         currentCar.gameObject.AddComponent<CarCrash>();
     }
@@ -63,7 +63,7 @@ public class InstantiateNight : MonoBehaviour
 
 
 
-        GameObject level = Instantiate(levelData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject level = Instantiate(levelData.levels[levelIndex].levelPrefab, Vector3.zero, Quaternion.identity);
         // With no CarPosition in the prefab the car spawns at the origin with no rotation.
         if (level.GetComponentInChildren<CarPosition>())
         {
@@ -93,7 +93,7 @@ public class InstantiateNight : MonoBehaviour
 
         if (finish != null)
         {
-            finish = Instantiate(finish, finishPos, finishRot) as GameObject;
+            finish = Instantiate(finish, finishPos, finishRot);
             finish.SetActive(true);
         }
 

@@ -42,7 +42,7 @@ public class InstantiateTraffic : MonoBehaviour
 
     void CreatePlayerCar()
     {
-        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot) as BRIDAVEX.VehicleController;
+        currentCar = Instantiate(playerCars.cars[carIndex], carPos, carRot);
 
         currentCar.gameObject.AddComponent<CarCrash>();
     }
@@ -53,7 +53,7 @@ public class InstantiateTraffic : MonoBehaviour
 
         LevelsTraffic levelTraffic = levelData.levelsTraffic[SaveManager.instance.selectedLevel - 1];
         Instantiate(maps[levelTraffic.levelMapIndex], Vector3.zero, Quaternion.identity);
-        GameObject level = Instantiate(levelTraffic.levelPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject level = Instantiate(levelTraffic.levelPrefab, Vector3.zero, Quaternion.identity);
         CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
         if (carPosition)
         {

@@ -76,7 +76,7 @@ public class LinkFromWeb : MonoBehaviour
 
             // JsonUtility matches the field names in Links; a key missing from the JSON sets that
             // link to null rather than keeping its default.
-            Links links = JsonUtility.FromJson<Links>(www.downloadHandler.text.ToString());
+            Links links = JsonUtility.FromJson<Links>(www.downloadHandler.text);
 
             if (links != null)
             {
