@@ -29,18 +29,14 @@ public class AnimatedTextureUV : MonoBehaviour
         index = index % totalCells;
  
         // Size of every cell
-        float size1 = 1.0f / colCount;
-        float size2 = 1.0f / rowCount;
-        Vector2 size = new Vector2(size1, size2);
+        Vector2 size = new Vector2(1.0f / colCount, 1.0f / rowCount);
  
         // split into horizontal and vertical index
         var uIndex = index % colCount;
         var vIndex = index / colCount;
  
         // build offset
-        float offset_x = (uIndex + colNumber) * size.x;
-        float offset_y = (vIndex + rowNumber) * size.y;
-        Vector2 offset = new Vector2(offset_x, offset_y);
+        Vector2 offset = new Vector2((uIndex + colNumber) * size.x, (vIndex + rowNumber) * size.y);
  
         GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
         GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);

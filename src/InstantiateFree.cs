@@ -157,7 +157,7 @@ public class InstantiateFree : MonoBehaviour
             {
                 int num = randomMoney[i];
 
-                GameObject index = Instantiate(freeData.money, freePosition[num].transform.position, Quaternion.identity);
+                Instantiate(freeData.money, freePosition[num].transform.position, Quaternion.identity);
             }
         }
 
@@ -185,7 +185,7 @@ public class InstantiateFree : MonoBehaviour
             LevelCar[] barrelPosition = level.GetComponentsInChildren<LevelCar>();
             foreach (var item in barrelPosition)
             {
-                GameObject instantiatedBarrel = Instantiate(freeData.barrel, item.transform.position, Quaternion.identity, barrelsCount.transform);
+                Instantiate(freeData.barrel, item.transform.position, Quaternion.identity, barrelsCount.transform);
 
             }
             // The goal count is two less than the marker count, e.g. 12 markers give a target of

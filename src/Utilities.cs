@@ -7,20 +7,17 @@ public static class Utilities
 
     public static GameObject CreateWheels(int i, WheelData wheelData, GameObject parent)
     {
-		GameObject gameObje = Object.Instantiate(wheelData.wheels[i], parent.transform);
-        return gameObje;
+        return Object.Instantiate(wheelData.wheels[i], parent.transform);
     }
 
 	public static GameObject CreateSpoilers(int i, SpoilerData spoilerData, GameObject parent)
     {
-		GameObject gameObje = Object.Instantiate(spoilerData.spoilers[i], parent.transform);
-        return gameObje;
+        return Object.Instantiate(spoilerData.spoilers[i], parent.transform);
     }
 
 	public static GameObject CreateScoops(int i, ScoopData scoopData, GameObject parent)
     {
-		GameObject gameObje = Object.Instantiate(scoopData.scoops[i], parent.transform);
-        return gameObje;
+        return Object.Instantiate(scoopData.scoops[i], parent.transform);
     }
 
 	/// <summary>
