@@ -209,7 +209,7 @@ public class Garage : MonoBehaviour
     {
         HandleSpoilers(i);
 
-        if (SaveManager.instance.GetSPoilerLockState(carIndex, i)) 
+        if (SaveManager.instance.GetSpoilerLockState(carIndex, i)) 
         {
             SaveManager.instance.carDatas.carDataSlots[carIndex].spoilerIndex = spoilerIndex;
             UIManager.instance.buy.SetActive(false);

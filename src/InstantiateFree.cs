@@ -90,11 +90,11 @@ public class InstantiateFree : MonoBehaviour
                 int num = randomChallenge[i];
                 r = Random.Range(0, freeData.challenges.Length);
 
-                GameObject index = Instantiate(freeData.challenges[r], freePosition[num].transform.position, Quaternion.identity, gameObject.transform);
+                GameObject challenge = Instantiate(freeData.challenges[r], freePosition[num].transform.position, Quaternion.identity, gameObject.transform);
                 // The name records the spawn order, which matches the object's index in
                 // challengeObjects.
-                index.name = i.ToString();
-                challengeObjects.Add(index);
+                challenge.name = i.ToString();
+                challengeObjects.Add(challenge);
             }
         }
 
@@ -174,8 +174,8 @@ public class InstantiateFree : MonoBehaviour
 
         GameObject level = freeData.barrelLevels[index];
 
-        GameObject barrelsCount = new GameObject("barrels");
-        barrelsCount.transform.parent = gameObject.transform;
+        GameObject barrels = new GameObject("barrels");
+        barrels.transform.parent = gameObject.transform;
 
         CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
         Transform pos = carPosition.transform;
@@ -185,7 +185,7 @@ public class InstantiateFree : MonoBehaviour
             LevelCar[] barrelPosition = level.GetComponentsInChildren<LevelCar>();
             foreach (var item in barrelPosition)
             {
-                Instantiate(freeData.barrel, item.transform.position, Quaternion.identity, barrelsCount.transform);
+                Instantiate(freeData.barrel, item.transform.position, Quaternion.identity, barrels.transform);
 
             }
             // The goal count is two less than the marker count, e.g. 12 markers give a target of
@@ -216,21 +216,21 @@ public class InstantiateFree : MonoBehaviour
 
         GameObject level = freeData.barrelExplodeLevels[index];
 
-        GameObject barrelExplodesCount = new GameObject("barrelExplodes");
-        barrelExplodesCount.transform.parent = gameObject.transform;
+        GameObject barrelExplodes = new GameObject("barrelExplodes");
+        barrelExplodes.transform.parent = gameObject.transform;
 
         CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
         Transform pos = carPosition.transform;
         ActivateCity(pos);
         if (level.GetComponentInChildren<LevelCar>())
         {
-            LevelCar[] barrelexplodePosition = level.GetComponentsInChildren<LevelCar>();
-            foreach (var item in barrelexplodePosition)
+            LevelCar[] barrelExplodePosition = level.GetComponentsInChildren<LevelCar>();
+            foreach (var item in barrelExplodePosition)
             {
-                Instantiate(freeData.barrelExplode, item.transform.position, Quaternion.identity, barrelExplodesCount.transform);
+                Instantiate(freeData.barrelExplode, item.transform.position, Quaternion.identity, barrelExplodes.transform);
             }
             // The goal is two less than the number of explode markers.
-            GameManagerFree.instance.totalCount = barrelexplodePosition.Length - 2;
+            GameManagerFree.instance.totalCount = barrelExplodePosition.Length - 2;
         }
         StartCoroutine(LateCarPos(pos));
     }
@@ -254,8 +254,8 @@ public class InstantiateFree : MonoBehaviour
 
         GameObject level = freeData.redGreenLevels[index];
 
-        GameObject redGreenCount = new GameObject("redGreen");
-        redGreenCount.transform.parent = gameObject.transform;
+        GameObject redGreen = new GameObject("redGreen");
+        redGreen.transform.parent = gameObject.transform;
 
         CarPosition carPosition = level.GetComponentInChildren<CarPosition>();
         Transform pos = carPosition.transform;
@@ -268,12 +268,12 @@ public class InstantiateFree : MonoBehaviour
             CpPosition[] greenPosition = level.GetComponentsInChildren<CpPosition>();
             foreach (var item in redPosition)
             {
-                Instantiate(freeData.redObject, item.transform.position, Quaternion.identity, redGreenCount.transform);
+                Instantiate(freeData.redObject, item.transform.position, Quaternion.identity, redGreen.transform);
             }
 
             foreach (var item in greenPosition)
             {
-                Instantiate(freeData.greenObject, item.transform.position, Quaternion.identity, redGreenCount.transform);
+                Instantiate(freeData.greenObject, item.transform.position, Quaternion.identity, redGreen.transform);
             }
             GameManagerFree.instance.totalCount = greenPosition.Length - 2;
         }

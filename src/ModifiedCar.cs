@@ -36,19 +36,19 @@ public class ModifiedCar : MonoBehaviour
 
     void Start()
     {
-        int x = SaveManager.instance.OwnedCarIndex;
+        int carIndex = SaveManager.instance.OwnedCarIndex;
 
-        wheelIndex = SaveManager.instance.carDatas.carDataSlots[x].wheelIndex;
-        spoilerIndex = SaveManager.instance.carDatas.carDataSlots[x].spoilerIndex;
-        carColorIndex = SaveManager.instance.carDatas.carDataSlots[x].carColorIndex;
-        stickerIndex = SaveManager.instance.carDatas.carDataSlots[x].stickerIndex;
-        windowIndex = SaveManager.instance.carDatas.carDataSlots[x].windowIndex;
+        wheelIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].wheelIndex;
+        spoilerIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].spoilerIndex;
+        carColorIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].carColorIndex;
+        stickerIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].stickerIndex;
+        windowIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].windowIndex;
 
-        camber = SaveManager.instance.carDatas.carDataSlots[x].camber;
-        suspensionFront = SaveManager.instance.carDatas.carDataSlots[x].suspensionFront;
-        suspensionBack = SaveManager.instance.carDatas.carDataSlots[x].suspensionBack;
+        camber = SaveManager.instance.carDatas.carDataSlots[carIndex].camber;
+        suspensionFront = SaveManager.instance.carDatas.carDataSlots[carIndex].suspensionFront;
+        suspensionBack = SaveManager.instance.carDatas.carDataSlots[carIndex].suspensionBack;
 
-        scoopIndex = SaveManager.instance.carDatas.carDataSlots[x].scoopIndex;
+        scoopIndex = SaveManager.instance.carDatas.carDataSlots[carIndex].scoopIndex;
 
         #region DIFFRENT CAR REGULATIONS
 
@@ -73,25 +73,25 @@ public class ModifiedCar : MonoBehaviour
         }
 
         // Per-car offsets to suspension distance, e.g. car 1 saved at 0.3 becomes 0.2.
-        if (x == 0)
+        if (carIndex == 0)
         {
             suspensionFront += 0.01f;
             suspensionBack += 0.01f;
         }
 
-        if (x == 1)
+        if (carIndex == 1)
         {
             suspensionFront -= 0.1f;
             suspensionBack -= 0.1f;
         }
 
-        if (x == 2)
+        if (carIndex == 2)
         {
             suspensionFront += 0.05f;
             suspensionBack += 0.05f;
         }
 
-        if (x == 3)
+        if (carIndex == 3)
         {
             suspensionFront += 0.06f;
             suspensionBack += 0.06f;

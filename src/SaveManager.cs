@@ -232,7 +232,7 @@ public class SaveManager : MonoBehaviour
         return carDatas.carDataSlots[carIndex].wheels[partIndex];
     }
 
-    public bool GetSPoilerLockState(int carIndex, int partIndex)
+    public bool GetSpoilerLockState(int carIndex, int partIndex)
     {
         return carDatas.carDataSlots[carIndex].spoilers[partIndex];
     }

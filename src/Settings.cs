@@ -15,7 +15,7 @@ public class Settings : MonoBehaviour {
     /// The system-based default must be stored before SetUserPrefs reads "language".
     /// </summary>
     void Start () {
-        SetDeafultLanguage();
+        SetDefaultLanguage();
         SetUserPrefs();
 	}
 
@@ -191,7 +191,7 @@ public class Settings : MonoBehaviour {
         SelectControl(controlIndex);
     }
 
-    void SetDeafultLanguage()
+    void SetDefaultLanguage()
     {
         // The system language is used only once. After that the "defaultLanguage" marker keeps the
         // player's own choice from being overwritten.
